@@ -132,6 +132,7 @@ public class Projectile : MonoBehaviour
         transform.position = pos;
         transform.rotation = Quaternion.Euler(0, 0, Enemy.CalculateClockwiseAngle(Vector3.up, dir));
         rb.bodyType = RigidbodyType2D.Dynamic;
+        rb.constraints = RigidbodyConstraints2D.None;
         rb.AddForce(dir * stats.projectile.fireSpeed, ForceMode2D.Impulse);
         Color c = sr.color;
         c.a = 1;
