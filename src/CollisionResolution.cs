@@ -59,16 +59,16 @@ public class CollisionResolution : MonoBehaviour
                 float distance;
                 Vector2 normal;
                 var edge = PolygonUtils.FindClosestEdge(shape1.Points[i].position, shape2.Points, out distance, out normal);
-                var edgeLastPointIndex = ((edge + 1 % shape2.Points.Count) - 1);
+                var edgeLastPointIndex = (edge + 1) % shape2.Points.Count;
                 p2.position = Vector2.Lerp(shape2.Points[edge].position, shape2.Points[edgeLastPointIndex].position, 0.5f);
                 p2.velocity = Vector2.Lerp(shape2.Points[edge].velocity, shape2.Points[edgeLastPointIndex].velocity, 0.5f);
                 Utils.ResolveCollision(ref shape1.Points[i].velocity, shape1.Mass, shape1.Points[i].position, ref p2.velocity, shape2.Mass, p2.position);
                 // Penetration is split evenly between both shapes, whatever their masses. The
                 // point moves out by half the depth and the edge moves back by the other half.
-                shape1.Points[i].position += -normal * (distance * 0.5f);
-                shape2.Points[edge].position += normal * (distance * 0.5f);
+                shape1.Points[i].position += normal * (distance * 0.5f);
+                shape2.Points[edge].position += -normal * (distance * 0.5f);
                 shape2.Points[edge].velocity = p2.velocity;
-                shape2.Points[edgeLastPointIndex].position += normal * (distance * 0.5f);
+                shape2.Points[edgeLastPointIndex].position += -normal * (distance * 0.5f);
                 shape2.Points[edgeLastPointIndex].velocity = p2.velocity;
             }
         }
