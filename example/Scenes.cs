@@ -102,7 +102,7 @@ public static class Scenes
     static Stats MakeStats()
     {
         var stats = ScriptableObject.CreateInstance<Stats>();
-        stats.projectile = new ProjectileStats { fireSpeed = 8, rotationSpeed = 5, drag = 1 };
+        stats.projectile = new ProjectileStats { fireSpeed = 8, rotationSpeed = 5, drag = 1, angularDrag = 1 };
         stats.spawnStats = new SpawnStats { waitTime = 2, timeBetweenSpawns = 3 };
         stats.enemy = new EnemyStats { walkSpeed = 1, damage = 1 };
         stats.player = new PlayerStats { startingHealth = 3 };

@@ -122,8 +122,8 @@ public class Projectile : MonoBehaviour
     }
 
     /// <summary>
-    /// Relaunch resets every state BounceOff and EnteredBubble changed: dangerous, dynamic, full
-    /// alpha, facing dir.
+    /// Relaunch resets every state BounceOff and EnteredBubble changed: dangerous, dynamic, no drag,
+    /// full alpha, facing dir.
     /// </summary>
     public void FireProjectile(Vector3 pos, Vector3 dir)
     {
@@ -133,6 +133,8 @@ public class Projectile : MonoBehaviour
         transform.rotation = Quaternion.Euler(0, 0, Enemy.CalculateClockwiseAngle(Vector3.up, dir));
         rb.bodyType = RigidbodyType2D.Dynamic;
         rb.constraints = RigidbodyConstraints2D.None;
+        rb.linearDamping = 0;
+        rb.angularDamping = 0;
         rb.AddForce(dir * stats.projectile.fireSpeed, ForceMode2D.Impulse);
         Color c = sr.color;
         c.a = 1;

@@ -131,6 +131,11 @@ public class JobTests
         Run("wait 0.1");
         Assert.False(next.GetComponent<Animator>().GetBool("Dead"));
         Assert.NotNull(Find<Enemy>());
+        Vector2 at = projectile.transform.position;
+        Run($"mouse {at.x} {at.y}", "press 0", "mouse 0 0", "wait 1", "release 0", "press 1", "press 1");
+        var body = projectile.GetComponent<Rigidbody2D>();
+        Assert.Equal(0, body.linearDamping);
+        Assert.Equal(0, body.angularDamping);
     }
 
     [Fact]
