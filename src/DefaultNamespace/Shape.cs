@@ -34,7 +34,8 @@ namespace DefaultNamespace
             // CollisionResolution.instance must already exist when this component enables.
             CollisionResolution.instance.Add(this);
             // Rest length is the distance at enable time, so the current pose is the relaxed
-            // shape. Springs is not cleared first, so each enable appends another spring per pair.
+            // shape. Springs is rebuilt, so each enable leaves one spring per pair.
+            Springs.Clear();
             foreach (var spr in SpringInts)
             {
                 var a = Points[spr.a];
