@@ -75,7 +75,7 @@ public class PlayerStuff : MonoBehaviour
         // A zero-direction ray acts as a point query, so every collider on the mouseOnly layers
         // under the cursor is hit.
         RaycastHit2D[] hit =
-            Physics2D.RaycastAll(mousePosition, Vector2.zero, mouseOnly);
+            Physics2D.RaycastAll(mousePosition, Vector2.zero, Mathf.Infinity, mouseOnly);
         
         foreach (var h in hit)
         {
@@ -104,7 +104,7 @@ public class PlayerStuff : MonoBehaviour
     {
         mousePosition = cam.ScreenToWorldPoint(Input.mousePosition);
         RaycastHit2D[] hit =
-            Physics2D.RaycastAll(mousePosition, Vector2.zero, mouseOnly);
+            Physics2D.RaycastAll(mousePosition, Vector2.zero, Mathf.Infinity, mouseOnly);
         foreach (var h in hit)
         {
             if ( h.collider.GetComponentInParent<Projectile>() != null)

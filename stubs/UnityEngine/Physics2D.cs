@@ -151,7 +151,7 @@ namespace UnityEngine
         /// With a zero direction, as the game uses it: the colliders on the mask's layers under the
         /// point.
         /// </summary>
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, int layerMask)
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             return Object.FindObjectsOfType<Collider2D>()
                 .Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.Contains(origin))
