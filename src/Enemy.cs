@@ -13,12 +13,11 @@ public class Enemy : MonoBehaviour
 	public void Init(Bubble bub, Vector3 pos)
 	{
 		this.bub = bub;
-		Vector3 a = bub.transform.position - pos;
-		float num = Vector3.Angle(base.transform.up, a.normalized);
-		num = CalculateClockwiseAngle(Vector3.up, a.normalized);
-		T = base.transform;
+		Vector3 toBubble = bub.transform.position - pos;
+		float angle = CalculateClockwiseAngle(Vector3.up, toBubble.normalized);
+		T = transform;
 		// With this z rotation, the enemy's up axis points at where the bubble stood at spawn.
-		T.rotation = Quaternion.Euler(0f, 0f, num);
+		T.rotation = Quaternion.Euler(0f, 0f, angle);
 		T.position = pos;
 		this.damage = stats.enemy.damage;
 	}
@@ -27,7 +26,7 @@ public class Enemy : MonoBehaviour
 	{
 		
 		// The enemy walks along its up axis and does not re-aim as the bubble moves.
-		T.position += (base.transform.up * stats.enemy.walkSpeed) * Time.deltaTime;
+		T.position += (transform.up * stats.enemy.walkSpeed) * Time.deltaTime;
 	}
 	/// <summary>
 	/// Gives the signed angle from `from` to `to`, mapped into the range 0–360°. For example, from
@@ -37,13 +36,13 @@ public class Enemy : MonoBehaviour
 	{
 		from.Normalize();
 		to.Normalize();
-		float num = Vector2.Dot(from, to);
-		float num2 = Mathf.Atan2(from.x * to.y - from.y * to.x, num) * 57.29578f;
-		if (num2 < 0f)
+		float dot = Vector2.Dot(from, to);
+		float angle = Mathf.Atan2(from.x * to.y - from.y * to.x, dot) * Mathf.Rad2Deg;
+		if (angle < 0f)
 		{
-			num2 += 360f;
+			angle += 360f;
 		}
-		return num2;
+		return angle;
 	}
 	public void HitPlayer()
 	{
