@@ -11,11 +11,11 @@ public class Bubble : MonoBehaviour
     public Color color;
     public List<Projectile> projectiles = new List<Projectile>(0);
     public Animator animator;
-    public void Rotate(float o)
+    public void Rotate(float value)
     {
         // An input of 0 faces 90°, 1 faces -90° and 0.5 faces 0°. Lerp clamps the input to the 0–1
         // range.
-        this.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Lerp(90f, (float)-90, o));
+        this.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Lerp(90f, -90f, value));
     }
     private void OnEnable()
     {
@@ -64,7 +64,7 @@ public class Bubble : MonoBehaviour
         {
             // The tint fades from magenta at zero health to the base colour at full health. For
             // example, 3 of 10 health gives a blend factor of 0.3.
-            spriteRenderer.color = Color.Lerp(Color.magenta, color, (float)health / (float)stats.player.startingHealth);
+            spriteRenderer.color = Color.Lerp(Color.magenta, color, (float)health / stats.player.startingHealth);
             // MakeWhite restores the base colour 0.1 s later, so each hit shows as a brief flash.
             Invoke("MakeWhite", 0.1f);
         }
