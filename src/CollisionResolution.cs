@@ -47,8 +47,6 @@ public class CollisionResolution : MonoBehaviour
     }
     private void ResolveCollision(Shape shape1, Shape shape2)
     {
-        var m1 = shape1.Mass;
-        var m2 = shape2.Mass;
         // A scratch point mass stands in for the edge midpoint and is reused for every penetrating
         // point.
         PointMass p2 = new PointMass();
