@@ -97,7 +97,6 @@ namespace DefaultNamespace
             DrawSprings();
         }
 
-        // Internal implementation.
         void DrawPoints()
         {
             if (Points.Count == 0)
